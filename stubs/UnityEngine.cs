@@ -24,13 +24,13 @@ public static class Engine {
 	}
 	public static void Frame () {
 		Time.time += Time.deltaTime = Time.timeScale / 60f;
-		MonoBehaviour[] behaviours = Behaviours();
+		MonoBehaviour[] behaviours = Components<MonoBehaviour>();
 		foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started)) {
 			behaviour.started = true;
 			Send(behaviour, "Start");
 		}
 		foreach (MonoBehaviour behaviour in behaviours) Send(behaviour, "Update");
-		CircleCollider2D[] colliders = objects.Where(o => o.active).SelectMany(o => o.components.OfType<CircleCollider2D>()).ToArray();
+		CircleCollider2D[] colliders = Components<CircleCollider2D>();
 		HashSet<(Collider2D, Collider2D)> now = new();
 		foreach (CircleCollider2D a in colliders) foreach (CircleCollider2D b in colliders.SkipWhile(c => c != a).Skip(1)) {
 			Vector3 distance = a.transform.position - b.transform.position;
@@ -40,7 +40,7 @@ public static class Engine {
 		}
 		touching = now;
 		drawn.Clear();
-		foreach (MonoBehaviour behaviour in Behaviours()) Send(behaviour, "OnGUI");
+		foreach (MonoBehaviour behaviour in Components<MonoBehaviour>()) Send(behaviour, "OnGUI");
 		for (int i = 0; i < invokes.Count; i++) {
 			var (behaviour, method, next, rate) = invokes[i];
 			if (next > Time.time || !objects.Contains(behaviour.gameObject)) continue;
@@ -52,7 +52,7 @@ public static class Engine {
 		Input.heldBefore = Input.mouseHeld;
 		Input.key = null;
 	}
-	static MonoBehaviour[] Behaviours () => objects.Where(o => o.active).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+	static T[] Components<T> () => objects.Where(o => o.active).SelectMany(o => o.components.OfType<T>()).ToArray();
 	internal static void Send (MonoBehaviour behaviour, string message, params object[] arguments) {
 		MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		method?.Invoke(behaviour, arguments);
