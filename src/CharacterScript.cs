@@ -20,6 +20,7 @@ public class CharacterScript : MonoBehaviour {
 	void Start () {
 		gc = GameController.Instance;
 		anim = GetComponent<Animator>();
+		velocity = new Vector3(0,velocity0,0);
 		this.transform.position = position;
 	}
 	

@@ -31,6 +31,7 @@ public class GameController : MonoBehaviour {
 	public static GameController Instance;
 	
 	public static int score = 0;
+	int bestScore;
 	GameObject character;
 	float randX;
 	int f;
@@ -55,6 +56,8 @@ public class GameController : MonoBehaviour {
 			else{
 				OnButtonBack();
 				menu = 0;
+				moveDown = false;
+				Time.timeScale = 1;
 			}
 		}
 		
@@ -73,6 +76,7 @@ public class GameController : MonoBehaviour {
 		gameOver = false;
 		isDie = false;
 		score = 0;
+		bestScore = PlayerPrefs.GetInt("score");
 		shareFB = false;
 		Destroy(character);
 		GameObject[] gameObjs = GameObject.FindGameObjectsWithTag("enemy") ;
@@ -206,9 +210,8 @@ public class GameController : MonoBehaviour {
 				GUI.DrawTexture(new Rect(i * 17 * f + Screen.width / 2 + 20f*f, 272f * f, 18 * f, 20 * f) , numberArray[int.Parse(bestScoreString[i].ToString())]);
 			}
 			
-			// Uses >= because the saved best was already updated during play, so equality means a
-			// new record.
-			if(score >= PlayerPrefs.GetInt("score")){
+			// The best is saved during play; a record beats the best from the round's start.
+			if(score > bestScore){
 				GUI.DrawTexture(new Rect(Screen.width / 2 - 90f * f, 272f * f ,39.6f * f, 16 * f),newBestScoreTexture);
 			}
 		}
