@@ -83,8 +83,8 @@ public class GameController : MonoBehaviour {
 		foreach (GameObject obj in gameObjs){ 
 			Destroy(obj);
 		}
-		// Characters are chosen in turn, not at random, despite the method name.
-		character = Instantiate(randomCharacter() , Vector3.zero,Quaternion.identity)as GameObject;
+		// Characters are chosen in turn.
+		character = Instantiate(nextCharacter() , Vector3.zero,Quaternion.identity)as GameObject;
 		// Seeds two fish above the character; each cleared fish spawns the next.
 		Instantiate(fish1, new Vector3(0,6f,0),Quaternion.identity);
 		Instantiate(fish2, new Vector3(0,11.5f,0),Quaternion.identity);
@@ -102,12 +102,12 @@ public class GameController : MonoBehaviour {
 	/// Cycles 1, 2, 3, then 1 again; char_id is set to 2 because this call already returned
 	/// character1.
 	/// </summary>
-	GameObject randomCharacter(){
-		int rand = char_id;
+	GameObject nextCharacter(){
+		int current = char_id;
 		char_id++;
-		if(rand == 1) return character1;
-		else if(rand == 2) return character2;
-		else if(rand == 3) return character3;
+		if(current == 1) return character1;
+		else if(current == 2) return character2;
+		else if(current == 3) return character3;
 		else{
 			char_id = 2;
 			return character1;
