@@ -34,7 +34,7 @@ public class GameController : MonoBehaviour {
 	int bestScore;
 	GameObject character;
 	float randX;
-	int f;
+	int fishNumber;
 	
 	// Use this for initialization
 	void Start () {
@@ -116,13 +116,13 @@ public class GameController : MonoBehaviour {
 	
 	
 	GameObject randomFish(){
-		// Integer Random.Range excludes the top value, so f runs from 1 to 5.
-		f = Random.Range(1,6);
-		if(f == 1) return fish1;
-		else if(f == 2) return fish2;
-		else if(f == 3) return fish3;
-		else if(f == 4) return fish4;
-		else if(f == 5) return fish5;
+		// Integer Random.Range excludes the top value, so fishNumber runs from 1 to 5.
+		fishNumber = Random.Range(1,6);
+		if(fishNumber == 1) return fish1;
+		else if(fishNumber == 2) return fish2;
+		else if(fishNumber == 3) return fish3;
+		else if(fishNumber == 4) return fish4;
+		else if(fishNumber == 5) return fish5;
 		else return fish1;
 	}
 	
