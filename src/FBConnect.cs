@@ -28,10 +28,9 @@ public class FBConnect : MonoBehaviour {
 	public void Screenshot(){
 		Texture2D screenshot = new Texture2D(Screen.width, Screen.height);
 		screenshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-		byte[] image = screenshot.EncodeToPNG();
 		
 		WWWForm wwwForm = new WWWForm();
-		wwwForm.AddBinaryData("image", image, "score.png");
+		wwwForm.AddBinaryData("image", screenshot.EncodeToPNG(), "score.png");
 		wwwForm.AddField("message", "My score: " + GameController.score);
 		FB.API("me/photos", HttpMethod.POST, PostCallback, wwwForm);
 	}
